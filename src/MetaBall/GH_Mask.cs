@@ -1,0 +1,26 @@
+namespace GH_Util.MetaBall
+{
+  /// <summary>
+  /// The four bits are the corner flags set by DetermineMask; _0000 and _1111 mean the curve does
+  /// not cross the cell.
+  /// </summary>
+  public enum GH_Mask
+  {
+    _0000 = 0x0,
+    _0001 = 0x1,
+    _0010 = 0x2,
+    _0011 = 0x3,
+    _0100 = 0x4,
+    _0101 = 0x5,
+    _0110 = 0x6,
+    _0111 = 0x7,
+    _1000 = 0x8,
+    _1001 = 0x9,
+    _1010 = 0xA,
+    _1011 = 0xB,
+    _1100 = 0xC,
+    _1101 = 0xD,
+    _1110 = 0xE,
+    _1111 = 0xF
+  }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Drawing;
+
+namespace GH_Util.MetaBall
+{
+	/// <summary>
+	/// Mutable point whose equality and ordering use a tolerance of 1E-06 on each coordinate.
+	/// </summary>
+	public class GH_Vertex : IComparable<GH_Vertex>
+	{
+		public double X;
+
+		public double Y;
+
+		public GH_Vertex()
+		{
+		}
+
+		public GH_Vertex(double vx, double vy)
+		{
+			X = vx;
+			Y = vy;
+		}
+
+		public GH_Vertex(PointF pt)
+		{
+			X = pt.X;
+			Y = pt.Y;
+		}
+
+		public GH_Vertex(GH_Vertex other)
+		{
+			X = other.X;
+			Y = other.Y;
+		}
+
+		public static bool operator ==(GH_Vertex A, GH_Vertex B)
+		{
+			// The cast to object keeps the null test from recursing into this operator.
+			bool flag = (object)A == null;
+			bool flag2 = (object)B == null;
+			if (flag && flag2)
+			{
+				return true;
+			}
+			if (flag || flag2)
+			{
+				return false;
+			}
+			if (A.X < B.X - 1E-06)
+			{
+				return false;
+			}
+			if (A.X > B.X + 1E-06)
+			{
+				return false;
+			}
+			if (A.Y < B.Y - 1E-06)
+			{
+				return false;
+			}
+			if (A.Y > B.Y + 1E-06)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		public static bool operator !=(GH_Vertex A, GH_Vertex B)
+		{
+			return !(A == B);
+		}
+
+		public override int GetHashCode()
+		{
+			return X.GetHashCode() ^ Y.GetHashCode();
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			GH_Vertex gH_Vertex = obj as GH_Vertex;
+			if (gH_Vertex == null)
+			{
+				return false;
+			}
+			return this == gH_Vertex;
+		}
+
+		/// <summary>
+		/// Same tolerance, but taken from a float constant widened to double, so the bound is close
+		/// to 1E-06 without being exactly that.
+		/// </summary>
+		int IComparable<GH_Vertex>.CompareTo(GH_Vertex other)
+		{
+			if (X < other.X - (double)1E-06f)
+			{
+				return -1;
+			}
+			if (X > other.X + (double)1E-06f)
+			{
+				return 1;
+			}
+			if (Y < other.Y - (double)1E-06f)
+			{
+				return -1;
+			}
+			if (Y > other.Y + (double)1E-06f)
+			{
+				return 1;
+			}
+			return 0;
+		}
+	}
+}
