@@ -116,7 +116,7 @@ namespace GH_Util
 				}
 			}
 			while (num2 < s2.Length);
-			return -1;
+			return 1;
 		}
 
 		/// <summary>

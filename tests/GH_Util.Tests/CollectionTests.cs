@@ -13,6 +13,11 @@ namespace GH_Util.Tests
 			List<string> names = new List<string> { "item10", "item2", "Item1", "07", "007", "_x", "", null };
 			names.Sort(new GH_NaturalComparer());
 			Assert.Equal(new[] { null, "", "_x", "007", "07", "Item1", "item2", "item10" }, names);
+
+			Assert.Equal(1, GH_NaturalStringComparer.Compare("ab", "a"));
+			Assert.Equal(-1, GH_NaturalStringComparer.Compare("a", "ab"));
+			Assert.Equal(1, GH_NaturalStringComparer.Compare("item10x", "item10"));
+			Assert.Equal(-1, GH_NaturalStringComparer.Compare("item10", "item10x"));
 		}
 
 		[Fact]
