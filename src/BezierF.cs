@@ -436,6 +436,10 @@ namespace GH_Util
 			}
 			if (count == 2)
 			{
+				if (t0 < 0f || t0 > 1f)
+				{
+					return ParametersToArray(1, t1, float.NaN);
+				}
 				if (t1.Equals(t0))
 				{
 					return new float[1] { t0 };

@@ -40,6 +40,12 @@ namespace GH_Util.Tests
 		{
 			Arch.Extremes(out float[] x, out float[] y);
 			Assert.Equal(new[] { 0.5f }, y);
+
+			new BezierF(0, 0, -1, 10, -3, 10, -2, 0).Extremes(out x, out y);
+			Assert.Equal(0.809017f, Assert.Single(x), 5);
+			Assert.Equal(new[] { 0.5f }, y);
+			new BezierF(0, 0, 2, 1, 3, 2, 3.2f, 3).Extremes(out x, out y);
+			Assert.Empty(x);
 		}
 
 		[Fact]
