@@ -42,7 +42,7 @@ namespace GH_Util.MetaBall
 			{
 				list.Add(new GH_Vertex(this[i]));
 			}
-			for (int j = 0; j < Count - 2; j++)
+			for (int j = 0; j < Count - 1; j++)
 			{
 				int num = j - 1;
 				int num2 = j + 1;

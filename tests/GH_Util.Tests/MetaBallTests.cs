@@ -83,6 +83,14 @@ namespace GH_Util.Tests
 		}
 
 		[Fact]
+		public void SmoothClosedLoop()
+		{
+			GH_IsoSurface square = new GH_IsoSurface { new GH_Vertex(1, 0), new GH_Vertex(0, 1), new GH_Vertex(-1, 0), new GH_Vertex(0, -1), new GH_Vertex(1, 0) };
+			square.Smooth();
+			Assert.Equal(new[] { new GH_Vertex(0.5, 0), new GH_Vertex(0, 0.5), new GH_Vertex(-0.5, 0), new GH_Vertex(0, -0.5), new GH_Vertex(0.5, 0) }, square);
+		}
+
+		[Fact]
 		public void VertexTolerance()
 		{
 			GH_Vertex a = new GH_Vertex(1, 2);
