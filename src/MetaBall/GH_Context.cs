@@ -305,10 +305,9 @@ namespace GH_Util.MetaBall
 
       for (int id = 0; id < m_particle.Count; id++)
       {
-        // The cast truncates toward zero, so particles at negative coordinates land one cell right
-        // or up of floor.
-        int ini_x = (int)(m_particle[id].x * m_accuracy_inverse);
-        int ini_y = (int)(m_particle[id].y * m_accuracy_inverse);
+        // The cell that holds the particle is the floor, also at negative coordinates.
+        int ini_x = (int)Math.Floor(m_particle[id].x * m_accuracy_inverse);
+        int ini_y = (int)Math.Floor(m_particle[id].y * m_accuracy_inverse);
 
         GH_CellInfo seek = new GH_CellInfo(ini_x, ini_y);
         LocalConditions(threshold, seek);
@@ -317,7 +316,7 @@ namespace GH_Util.MetaBall
         bool found = false;
         // Walks right from the particle's cell until a cell is not fully inside; marking cells
         // lets a later particle stop at cells already visited or traced.
-        do
+        while (!history.ContainsIndex(seek.x, seek.y))
         {
           history[seek.x, seek.y] = true;
           if (seek.mask != GH_Mask._1111)
@@ -328,7 +327,6 @@ namespace GH_Util.MetaBall
 
           LocalConditions(threshold, seek, GH_Direction.right);
         }
-        while (!history.ContainsIndex(seek.x, seek.y));
 
         if (!found)
           continue;

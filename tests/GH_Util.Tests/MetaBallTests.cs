@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GH_Util;
 using GH_Util.MetaBall;
 using Xunit;
@@ -69,6 +70,26 @@ namespace GH_Util.Tests
 			Assert.True(history.ContainsIndex(20, 0));
 
 			Assert.Equal(curves[1].Count, context.SolveIsoSurfaces(0.1)[1].Count);
+		}
+
+		[Fact]
+		public void IsoSurfaceSeeding()
+		{
+			GH_Context context = new GH_Context();
+			context.AddParticle(2.7, 2.7, 0.25, 1);
+			GH_IsoSurface positive = Assert.Single(context.SolveIsoSurfaces(1.0));
+			context.RemoveParticle(0);
+			context.AddParticle(-2.7, -2.7, 0.25, 1);
+			GH_IsoSurface negative = Assert.Single(context.SolveIsoSurfaces(1.0));
+			Assert.True(negative.IsClosed);
+			Assert.Equal(positive.Count, negative.Count);
+			Assert.Equal(-positive.Max(v => v.X), negative.Min(v => v.X), 9);
+			Assert.Equal(-positive.Min(v => v.X), negative.Max(v => v.X), 9);
+
+			GH_Context weak = new GH_Context();
+			weak.AddParticle(0, 0);
+			weak.AddParticle(3.2, 0.5, 0.001, 1);
+			Assert.Single(weak.SolveIsoSurfaces(0.1));
 		}
 
 		[Fact]
