@@ -339,18 +339,18 @@ namespace GH_Util
 		}
 
 		/// <summary>
-		/// Interior values are the full derivative 3(1-t)²(p1-p0) + 6(1-t)t(p2-p1) + 3t²(p3-p2),
-		/// not normalised.
+		/// Returns the full derivative 3(1-t)²(p1-p0) + 6(1-t)t(p2-p1) + 3t²(p3-p2), not
+		/// normalised; the ends take the shortcut 3(p1-p0) and 3(p3-p2).
 		/// </summary>
 		private static SizeF EvaluateTangent(float t, PointF p0, PointF p1, PointF p2, PointF p3)
 		{
 			if (t.Equals(0f))
 			{
-				return new SizeF(p1.X - p0.X, p1.Y - p0.Y);
+				return new SizeF(3f * (p1.X - p0.X), 3f * (p1.Y - p0.Y));
 			}
 			if (t.Equals(1f))
 			{
-				return new SizeF(p3.X - p2.X, p3.Y - p2.Y);
+				return new SizeF(3f * (p3.X - p2.X), 3f * (p3.Y - p2.Y));
 			}
 			double num = 1f - t;
 			double num2 = 3.0 * num * num;

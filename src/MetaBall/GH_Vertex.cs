@@ -71,9 +71,13 @@ namespace GH_Util.MetaBall
 			return !(A == B);
 		}
 
+		/// <summary>
+		/// Vertices within the tolerance are equal and must hash alike, and a chain of such vertices
+		/// links any two coordinates, so every vertex shares one hash.
+		/// </summary>
 		public override int GetHashCode()
 		{
-			return X.GetHashCode() ^ Y.GetHashCode();
+			return 0;
 		}
 
 		public override bool Equals(object obj)

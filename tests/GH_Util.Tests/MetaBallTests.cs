@@ -120,6 +120,7 @@ namespace GH_Util.Tests
 			Assert.True(a != new GH_Vertex(1 + 2E-06, 2));
 			Assert.False(a.Equals(new GH_Vertex(1, 2 - 2E-06)));
 			Assert.False(a.Equals("(1, 2)"));
+			Assert.Contains(new GH_Vertex(1 + 5E-07, 2), new HashSet<GH_Vertex> { a });
 
 			List<GH_Vertex> list = new List<GH_Vertex> { new GH_Vertex(2, 0), new GH_Vertex(1, 3), new GH_Vertex(1, -1) };
 			list.Sort();
