@@ -230,7 +230,7 @@ namespace GH_Util
 			// provider, a missing x or y throws IndexOutOfRangeException.
 			get
 			{
-				if (!m_x.TryGetValue(x, out var value))
+				if (!m_x.TryGetValue(x, out var column))
 				{
 					if (m_delegate == null)
 					{
@@ -240,25 +240,24 @@ namespace GH_Util
 					m_x.Add(x, new GH_SparseArrayColumn(y, val));
 					return val;
 				}
-				T value2;
-				int num = value.Find(y, out value2);
+				int num = column.Find(y, out T value);
 				if (num < 0)
 				{
 					if (m_delegate == null)
 					{
 						throw new IndexOutOfRangeException("y index does not exist");
 					}
-					value2 = m_delegate(x, y);
-					value[y] = value2;
-					return value2;
+					value = m_delegate(x, y);
+					column[y] = value;
+					return value;
 				}
-				return value.Values[num];
+				return column.Values[num];
 			}
 			set
 			{
-				if (m_x.TryGetValue(x, out var value2))
+				if (m_x.TryGetValue(x, out var column))
 				{
-					value2[y] = value;
+					column[y] = value;
 				}
 				else
 				{
@@ -308,10 +307,10 @@ namespace GH_Util
 			List<GH_2DIndex> list = new List<GH_2DIndex>(1000);
 			foreach (int key in m_x.Keys)
 			{
-				GH_SparseArrayColumn gH_SparseArrayColumn = m_x[key];
-				for (int i = 0; i < gH_SparseArrayColumn.Count; i++)
+				GH_SparseArrayColumn column = m_x[key];
+				for (int i = 0; i < column.Count; i++)
 				{
-					list.Add(new GH_2DIndex(key, gH_SparseArrayColumn.Indices[i]));
+					list.Add(new GH_2DIndex(key, column.Indices[i]));
 				}
 			}
 			list.TrimExcess();

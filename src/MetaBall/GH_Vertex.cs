@@ -86,12 +86,12 @@ namespace GH_Util.MetaBall
 			{
 				return false;
 			}
-			GH_Vertex gH_Vertex = obj as GH_Vertex;
-			if (gH_Vertex == null)
+			GH_Vertex vertex = obj as GH_Vertex;
+			if (vertex == null)
 			{
 				return false;
 			}
-			return this == gH_Vertex;
+			return this == vertex;
 		}
 
 		/// <summary>
