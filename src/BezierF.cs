@@ -51,7 +51,7 @@ namespace GH_Util
 				_parameters[count] = t1;
 				for (int i = 1; i < count; i++)
 				{
-					_parameters[i] = t0 + (float)i / (float)count * (t1 - t0);
+					_parameters[i] = t0 + (float)i / count * (t1 - t0);
 				}
 				_samples = new PointF[_parameters.Length];
 				_samples[0] = s0;
@@ -114,7 +114,7 @@ namespace GH_Util
 				{
 					throw new InvalidOperationException("Algorithmic design error in SegmentChain.DistanceTo().");
 				}
-				bezierParameter = ((float)segmentIndex + segmentParameter) / (float)Count;
+				bezierParameter = (segmentIndex + segmentParameter) / Count;
 				bezierParameter = Min + bezierParameter * (Max - Min);
 				return num;
 			}
@@ -153,9 +153,8 @@ namespace GH_Util
 			P3 = p3;
 			// Empty only when all four points are equal; matching end points alone still make a
 			// curve.
-			bool notEmpty = !p0.Equals(p1) || !p0.Equals(p2) || !p0.Equals(p3);
-			_notEmpty = notEmpty;
-			if (!notEmpty)
+			_notEmpty = !p0.Equals(p1) || !p0.Equals(p2) || !p0.Equals(p3);
+			if (!_notEmpty)
 			{
 				T0 = SizeF.Empty;
 				T3 = SizeF.Empty;
@@ -328,13 +327,13 @@ namespace GH_Util
 			{
 				return p3;
 			}
-			double num = 1.0 - (double)t;
+			double num = 1.0 - t;
 			double num2 = num * num * num;
-			double num3 = 3.0 * num * num * (double)t;
-			double num4 = 3.0 * num * (double)t * (double)t;
-			double num5 = (double)t * (double)t * (double)t;
-			double x = num2 * (double)p0.X + num3 * (double)p1.X + num4 * (double)p2.X + num5 * (double)p3.X;
-			double y = num2 * (double)p0.Y + num3 * (double)p1.Y + num4 * (double)p2.Y + num5 * (double)p3.Y;
+			double num3 = 3.0 * num * num * t;
+			double num4 = 3.0 * num * t * t;
+			double num5 = (double)t * t * t;
+			double x = num2 * p0.X + num3 * p1.X + num4 * p2.X + num5 * p3.X;
+			double y = num2 * p0.Y + num3 * p1.Y + num4 * p2.Y + num5 * p3.Y;
 			return new PointF((float)x, (float)y);
 		}
 
@@ -354,10 +353,10 @@ namespace GH_Util
 			}
 			double num = 1f - t;
 			double num2 = 3.0 * num * num;
-			double num3 = 6.0 * num * (double)t;
-			double num4 = 3.0 * (double)t * (double)t;
-			double width = num2 * (double)(p1.X - p0.X) + num3 * (double)(p2.X - p1.X) + num4 * (double)(p3.X - p2.X);
-			double height = num2 * (double)(p1.Y - p0.Y) + num3 * (double)(p2.Y - p1.Y) + num4 * (double)(p3.Y - p2.Y);
+			double num3 = 6.0 * num * t;
+			double num4 = 3.0 * t * t;
+			double width = num2 * (p1.X - p0.X) + num3 * (p2.X - p1.X) + num4 * (p3.X - p2.X);
+			double height = num2 * (p1.Y - p0.Y) + num3 * (p2.Y - p1.Y) + num4 * (p3.Y - p2.Y);
 			return new SizeF((float)width, (float)height);
 		}
 
@@ -370,9 +369,9 @@ namespace GH_Util
 		{
 			z0 = float.NaN;
 			z1 = float.NaN;
-			double num = 3.0 * (double)t3 - 9.0 * (double)t2 + 9.0 * (double)t1 - 3.0 * (double)t0;
-			double num2 = 6.0 * (double)t0 - 12.0 * (double)t1 + 6.0 * (double)t2;
-			double num3 = 3.0 * (double)t1 - 3.0 * (double)t0;
+			double num = 3.0 * t3 - 9.0 * t2 + 9.0 * t1 - 3.0 * t0;
+			double num2 = 6.0 * t0 - 12.0 * t1 + 6.0 * t2;
+			double num3 = 3.0 * t1 - 3.0 * t0;
 			if (num.Equals(0.0))
 			{
 				if (num2.Equals(0.0))
@@ -471,7 +470,7 @@ namespace GH_Util
 			// The distance to P0 is the first value to compare against; a point at P0 returns 0 at
 			// once.
 			float num = Distance(point, P0);
-			if ((double)num < 1E-24)
+			if (num < 1E-24)
 			{
 				return 0f;
 			}

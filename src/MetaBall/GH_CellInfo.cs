@@ -75,10 +75,10 @@ namespace GH_Util.MetaBall
 		/// </summary>
 		public void DetermineRealBox(double accuracy)
 		{
-			edge_l = (double)x * accuracy;
-			edge_r = (double)(x + 1) * accuracy;
-			edge_b = (double)y * accuracy;
-			edge_t = (double)(y + 1) * accuracy;
+			edge_l = x * accuracy;
+			edge_r = (x + 1) * accuracy;
+			edge_b = y * accuracy;
+			edge_t = (y + 1) * accuracy;
 		}
 	}
 }

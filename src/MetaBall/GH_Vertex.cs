@@ -100,19 +100,19 @@ namespace GH_Util.MetaBall
 		/// </summary>
 		int IComparable<GH_Vertex>.CompareTo(GH_Vertex other)
 		{
-			if (X < other.X - (double)1E-06f)
+			if (X < other.X - 1E-06f)
 			{
 				return -1;
 			}
-			if (X > other.X + (double)1E-06f)
+			if (X > other.X + 1E-06f)
 			{
 				return 1;
 			}
-			if (Y < other.Y - (double)1E-06f)
+			if (Y < other.Y - 1E-06f)
 			{
 				return -1;
 			}
-			if (Y > other.Y + (double)1E-06f)
+			if (Y > other.Y + 1E-06f)
 			{
 				return 1;
 			}
