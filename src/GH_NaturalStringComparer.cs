@@ -33,13 +33,13 @@ namespace GH_Util
 			{
 				return 1;
 			}
-			bool flag = char.IsLetterOrDigit(s1, 0);
-			bool flag2 = char.IsLetterOrDigit(s2, 0);
-			if (flag && !flag2)
+			bool s1_alnum = char.IsLetterOrDigit(s1, 0);
+			bool s2_alnum = char.IsLetterOrDigit(s2, 0);
+			if (s1_alnum && !s2_alnum)
 			{
 				return 1;
 			}
-			if (!flag && flag2)
+			if (!s1_alnum && s2_alnum)
 			{
 				return -1;
 			}
@@ -48,15 +48,15 @@ namespace GH_Util
 			int num3 = 0;
 			do
 			{
-				bool flag3 = char.IsDigit(s1, num);
-				bool flag4 = char.IsDigit(s2, num2);
-				if (!flag3 && !flag4)
+				bool s1_digit = char.IsDigit(s1, num);
+				bool s2_digit = char.IsDigit(s2, num2);
+				if (!s1_digit && !s2_digit)
 				{
-					bool flag5 = char.IsLetter(s1, num);
-					bool flag6 = char.IsLetter(s2, num2);
-					if (flag5 && flag6 || (!flag5 && !flag6))
+					bool s1_letter = char.IsLetter(s1, num);
+					bool s2_letter = char.IsLetter(s2, num2);
+					if (s1_letter && s2_letter || (!s1_letter && !s2_letter))
 					{
-						if (flag5 && flag6)
+						if (s1_letter && s2_letter)
 						{
 							num3 = char.ToLower(s1[num]).CompareTo(char.ToLower(s2[num2]));
 						}
@@ -72,17 +72,17 @@ namespace GH_Util
 					else
 					{
 						// A non-letter sorts before a letter at the same position.
-						if (!flag5 && flag6)
+						if (!s1_letter && s2_letter)
 						{
 							return -1;
 						}
-						if (flag5 && !flag6)
+						if (s1_letter && !s2_letter)
 						{
 							return 1;
 						}
 					}
 				}
-				else if (flag3 && flag4)
+				else if (s1_digit && s2_digit)
 				{
 					// Compares whole digit runs and leaves both indices on the last digit of each
 					// run, so the increment below moves past them.
@@ -95,11 +95,11 @@ namespace GH_Util
 				else
 				{
 					// A digit sorts before any non-digit.
-					if (flag3)
+					if (s1_digit)
 					{
 						return -1;
 					}
-					if (flag4)
+					if (s2_digit)
 					{
 						return 1;
 					}
@@ -179,16 +179,16 @@ namespace GH_Util
 		{
 			nonzero_start = start;
 			end = start;
-			bool flag = true;
+			bool leading_zeros = true;
 			while (char.IsDigit(text, end))
 			{
-				if (flag && text[end].Equals('0'))
+				if (leading_zeros && text[end].Equals('0'))
 				{
 					nonzero_start++;
 				}
 				else
 				{
-					flag = false;
+					leading_zeros = false;
 				}
 				end++;
 				if (end >= text.Length)

@@ -37,13 +37,13 @@ namespace GH_Util.MetaBall
 		public static bool operator ==(GH_Vertex A, GH_Vertex B)
 		{
 			// The cast to object keeps the null test from recursing into this operator.
-			bool flag = (object)A == null;
-			bool flag2 = (object)B == null;
-			if (flag && flag2)
+			bool a_null = (object)A == null;
+			bool b_null = (object)B == null;
+			if (a_null && b_null)
 			{
 				return true;
 			}
-			if (flag || flag2)
+			if (a_null || b_null)
 			{
 				return false;
 			}
